@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SelectCharacter : MonoBehaviour {
+
+    public int numberOfPlayers;
+    bool dirButtonPressed;
+    public Player[] playerPrefab;
+    public AudioController ac;
+    public GameController gc;
+    private List<GameObject> platforms;
+
+    public int playersAlive;
+
+    private List<Player> players;
+
+    // Use this for initialization
+    void Start () {
+
+        numberOfPlayers = 0;
+        
+        int playerGameobjIndex = 0;
+
+        gc = GameObject.Find("Main Camera").GetComponent<GameController>();
+        ac = GameObject.Find("Main Camera").GetComponent<AudioController>();
+        platforms = gc.platforms;
+
+        for (int i = 0; i < Input.GetJoystickNames().Length; i++)
+        {
+            if (string.IsNullOrEmpty(Input.GetJoystickNames()[i]) == false)
+            {            
+                Player tempGameObj = Instantiate(playerPrefab[playerGameobjIndex]);
+                Player p = tempGameObj.GetComponent<Player>();
+
+                tempGameObj.transform.parent = gc.platforms[playerGameobjIndex].transform;
+               
+                tempGameObj.transform.position = new Vector3(tempGameObj.transform.parent.transform.position.x, tempGameObj.transform.parent.transform.position.y + p.playerOffsetY, 0f);
+                tempGameObj.transform.parent.GetComponent<PlattformBehaviour>().AttachPlayer(tempGameObj.gameObject);
+               
+                p.targetPlattformIndex = i;
+                p.targetPlatform = platforms[playerGameobjIndex];
+                p.initialPlatformIndex = playerGameobjIndex;
+                p.playerIndex = playerGameobjIndex;
+                playerGameobjIndex++;
+                numberOfPlayers++;
+            }
+        }
+        playersAlive = numberOfPlayers;
+
+        GameObject[] playerArray = GameObject.FindGameObjectsWithTag("Player");
+
+        for (int i = 0; i < playerArray.Length; i++)
+        {
+            // Indicators
+            playerArray[i].GetComponent<Player>().indicators = GameObject.FindGameObjectsWithTag("Indicator " + i);
+            playerArray[i].GetComponent<Player>().resetIndicators();
+            playerArray[i].GetComponent<Player>().getNextPlatform();
+
+
+        }
+    }
+
+    public void removePlayer()
+    {
+        playersAlive --;
+        if(playersAlive == 1)
+        {
+            gc.endGame();
+        }
+
+    }
+	void Update () {
+
+    }
+}
