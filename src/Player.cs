@@ -106,9 +106,9 @@ public class Player : MonoBehaviour
         {
             getPreviousPlatform();
         }
-        else if (targetPlattformIndex < 0 && this.transform.parent.GetComponent<PlattformBehaviour>().platformIndex == 0)
+        else if (targetPlattformIndex < 0 && this.transform.parent.GetComponent<PlattformBehaviour>().platformIndex == platforms.Count - 1)
         {
-            targetPlattformIndex = platforms.Count - 1;
+            targetPlattformIndex = platforms.Count - 2;
         }
         else if (targetPlattformIndex < 0)
         {

@@ -37,7 +37,7 @@ public class SelectCharacter : MonoBehaviour {
                 tempGameObj.transform.position = new Vector3(tempGameObj.transform.parent.transform.position.x, tempGameObj.transform.parent.transform.position.y + p.playerOffsetY, 0f);
                 tempGameObj.transform.parent.GetComponent<PlattformBehaviour>().AttachPlayer(tempGameObj.gameObject);
                
-                p.targetPlattformIndex = i;
+                p.targetPlattformIndex = playerGameobjIndex;
                 p.targetPlatform = platforms[playerGameobjIndex];
                 p.initialPlatformIndex = playerGameobjIndex;
                 p.playerIndex = playerGameobjIndex;

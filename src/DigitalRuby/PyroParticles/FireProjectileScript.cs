@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DigitalRuby.PyroParticles
+{
+    public class FireProjectileScript : MonoBehaviour
+    {
+    }
+}
