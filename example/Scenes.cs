@@ -36,7 +36,7 @@ public static class Scenes
     static void Game()
     {
         GameObject cam = Make("Main Camera", null, new Vector3(0, 0, -10));
-        cam.AddComponent<Camera>().orthographicSize = 10;
+        cam.AddComponent<Camera>().orthographicSize = 12;
         cam.AddComponent<AudioSource>();
         cam.AddComponent<AudioController>();
         GameController gc = cam.AddComponent<GameController>();

@@ -37,7 +37,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            Engine.doomed.Add(Source(obj));
+            Engine.doomed.Add((GameObject)obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
