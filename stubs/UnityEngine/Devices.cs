@@ -102,7 +102,7 @@ namespace UnityEngine
             {
                 body.velocity = body.velocity + new Vector3(0, -9.81f * deltaTime, 0);
                 body.transform.position = body.transform.position + body.velocity * deltaTime;
-                GameObject other = live.FirstOrDefault(o => o != body.gameObject && o.activeInHierarchy && BoxCollider.Overlap(body.gameObject, o));
+                GameObject other = live.FirstOrDefault(o => o != body.gameObject && BoxCollider.Overlap(body.gameObject, o));
                 if (other != null)
                 {
                     body.landed = true;

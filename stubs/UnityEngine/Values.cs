@@ -51,8 +51,9 @@ namespace UnityEngine
                 return Lerp(a, b, t);
             }
             Vector3 from = a * (1 / lengthA);
-            float cos = Math.Clamp(Dot(from, b * (1 / lengthB)), -1f, 1f);
-            Vector3 across = b * (1 / lengthB) - from * cos;
+            Vector3 to = b * (1 / lengthB);
+            float cos = Math.Clamp(Dot(from, to), -1f, 1f);
+            Vector3 across = to - from * cos;
             float acrossLength = (float)Math.Sqrt(Dot(across, across));
             if (acrossLength < 1e-6f)
             {
