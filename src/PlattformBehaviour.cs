@@ -1,8 +1,8 @@
 /*
  * Weighs a floating platform and sinks it: each stone and the one player on it add one to
  * totalWeight, and every frame the platform drops by heightStep times that weight. Once the weight
- * passes maxWeight it is marked sunk and slides toward y -12.5. Below y -12 it leaves the
- * GameController's platform list and is deactivated. Nothing moves while the game is paused or
+ * passes maxWeight it is marked sunk and slides toward y -12.5. Below y -12 its slot in the
+ * GameController's platform list is emptied and it is deactivated. Nothing moves while the game is paused or
  * over.
  */
 using System.Collections.Generic;
@@ -67,7 +67,7 @@ public class PlattformBehaviour : MonoBehaviour
 
             if (transform.position.y < -12)
             {
-                gc.platforms.Remove(this.gameObject);
+                gc.platforms[platformIndex] = null;
                 this.gameObject.SetActive(false);
             }
         }
@@ -95,7 +95,7 @@ public class PlattformBehaviour : MonoBehaviour
 
     public void DetachPlayer(GameObject Player)
     {
-        if(isSunk == false && CurrentPlayer != null)
+        if(isSunk == false && CurrentPlayer == Player)
         {
             CurrentPlayer = null;
             totalWeight--;
@@ -145,6 +145,10 @@ public class PlattformBehaviour : MonoBehaviour
         }
         else
         {
+            if (isSunk == false)
+            {
+                startTime = Time.time;
+            }
             isSunk = true;
             startMarker = this.transform;
             endPos = new Vector3(this.transform.position.x, -12.5f, this.transform.position.z);

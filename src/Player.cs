@@ -127,6 +127,10 @@ public class Player : MonoBehaviour
 
             checkDirection(this.transform.parent.GetComponent<PlattformBehaviour>().platformIndex, targetPlattformIndex);
         }
+        else if (platforms.Exists(p => p != null && p != this.transform.parent.gameObject)) // A sunk platform's slot is empty: pass it
+        {
+            getPreviousPlatform();
+        }
     }
     public void getNextPlatform()
     {
@@ -151,6 +155,10 @@ public class Player : MonoBehaviour
             GameObject obj = (GameObject.Find("Indicators " + targetPlattformIndex).transform.Find("Indicator " + playerIndex)).gameObject;
             obj.transform.position = new Vector3(obj.gameObject.transform.position.x, obj.gameObject.transform.position.y, 0f);
             checkDirection(this.transform.parent.GetComponent<PlattformBehaviour>().platformIndex, targetPlattformIndex);
+        }
+        else if (platforms.Exists(p => p != null && p != this.transform.parent.gameObject)) // A sunk platform's slot is empty: pass it
+        {
+            getNextPlatform();
         }
     }
     void checkDirection(int playerIndex, int targetIndex)
@@ -178,6 +186,10 @@ public class Player : MonoBehaviour
     }
     public void changePlatform()
     {
+        if (targetPlatform == null) // No platform is left to jump to
+        {
+            return;
+        }
         this.transform.parent.GetComponent<PlattformBehaviour>().DetachPlayer(this.gameObject);
 
         startTime = Time.time;
@@ -212,6 +224,10 @@ public class Player : MonoBehaviour
     // STONE CONTROL
     void throwStone()
     {
+        if (targetPlatform == null) // No platform is left to throw at
+        {
+            return;
+        }
         PlattformBehaviour targetPb = targetPlatform.GetComponent<PlattformBehaviour>();
         PlattformBehaviour currPb = transform.parent.GetComponent<PlattformBehaviour>();
 

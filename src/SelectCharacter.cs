@@ -52,7 +52,7 @@ public class SelectCharacter : MonoBehaviour {
         for (int i = 0; i < playerArray.Length; i++)
         {
             // Indicators
-            playerArray[i].GetComponent<Player>().indicators = GameObject.FindGameObjectsWithTag("Indicator " + i);
+            playerArray[i].GetComponent<Player>().indicators = GameObject.FindGameObjectsWithTag("Indicator " + playerArray[i].GetComponent<Player>().playerIndex);
             playerArray[i].GetComponent<Player>().resetIndicators();
             playerArray[i].GetComponent<Player>().getNextPlatform();
 

@@ -23,7 +23,7 @@ public class spawnedStoneController : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		currY = (mainCam.WorldToScreenPoint(new Vector3(this.transform.position.y, 0,0)))[0];
+		currY = (mainCam.WorldToScreenPoint(new Vector3(0, this.transform.position.y, 0)))[1];
 		
 		mainCam.ScreenToWorldPoint(new Vector3(mainCam.pixelWidth/2,mainCam.pixelHeight,10f));
 		

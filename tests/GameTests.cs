@@ -80,18 +80,22 @@ public class GameTests
     public void PlatformSinksUnderItsWeightAndLeavesTheGame()
     {
         GameObject cam = Play("Pad 1");
+        StopRain(cam);
         float height = Scenes.Platforms[0].transform.position.y;
         Frames(1);
         Assert.Equal(height - 0.005f, Scenes.Platforms[0].transform.position.y, 4);
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < 10; i++)
         {
-            Platform(0).AttachStone();
+            Platform(2).AttachStone();
         }
         Frames(1);
-        Assert.True(Platform(0).isSunk);
+        Assert.True(Platform(2).isSunk);
         Frames(600);
-        Assert.DoesNotContain(Scenes.Platforms[0], cam.GetComponent<GameController>().platforms);
-        Assert.False(Scenes.Platforms[0].activeSelf);
+        Assert.DoesNotContain(Scenes.Platforms[2], cam.GetComponent<GameController>().platforms);
+        Assert.False(Scenes.Platforms[2].activeSelf);
+        Axis("Horizontal0", 1);
+        Assert.Equal(3, GameObject.Find("Player 0").GetComponent<Player>().targetPlattformIndex);
+        Assert.Equal(0, IndicatorZ(3, 0));
     }
 
     [Fact]
@@ -155,6 +159,8 @@ public class GameTests
         Assert.False(gc.gameOver);
 
         gc = Play("Pad 1", "Pad 2").GetComponent<GameController>();
+        StopRain(gc.gameObject);
+        Frames(1200);
         SinkUntilDeath(gc);
         Assert.True(gc.gameOver);
         Assert.True(gc.endScreen.activeSelf);
@@ -207,6 +213,10 @@ public class GameTests
         Frames(120);
         Assert.Same(Scenes.Platforms[1].transform, GameObject.Find("Player 0").transform.parent);
         Assert.Equal(1, Platform(1).totalWeight);
+        Press("Jump0");
+        Frames(120);
+        Assert.Equal(1, Platform(1).totalWeight);
+        Assert.Same(GameObject.Find("Player 1"), Platform(1).CurrentPlayer);
         for (int i = 0; i < 12; i++)
         {
             Platform(2).AttachStone();
