@@ -2,8 +2,8 @@
  * Weighs a floating platform and sinks it: each stone and the one player on it add one to
  * totalWeight, and every frame the platform drops by heightStep times that weight. Once the weight
  * passes maxWeight it is marked sunk and slides toward y -12.5. Below y -12 its slot in the
- * GameController's platform list is emptied and it is deactivated. Nothing moves while the game is paused or
- * over.
+ * GameController's platform list is emptied and it is deactivated. Nothing moves while the game is
+ * paused or over.
  */
 using System.Collections.Generic;
 using UnityEngine;
