@@ -41,7 +41,7 @@ public class GameController : MonoBehaviour
 
             for (int j = 0; j < indicators.Length; j++)
             {
-                indicators[j].gameObject.transform.position = new Vector3(indicators[j].gameObject.transform.position.x, indicators[j].gameObject.transform.position.y, 140);
+                indicators[j].transform.position = new Vector3(indicators[j].transform.position.x, indicators[j].transform.position.y, 140);
             }
         }
     }

@@ -123,7 +123,7 @@ public class Player : MonoBehaviour
             resetIndicators();
 
             GameObject obj = (GameObject.Find("Indicators " + targetPlattformIndex).transform.Find("Indicator " + playerIndex)).gameObject;
-            obj.transform.position = new Vector3(obj.gameObject.transform.position.x, obj.gameObject.transform.position.y, 0f);
+            obj.transform.position = new Vector3(obj.transform.position.x, obj.transform.position.y, 0f);
 
             checkDirection(this.transform.parent.GetComponent<PlattformBehaviour>().platformIndex, targetPlattformIndex);
         }
@@ -153,7 +153,7 @@ public class Player : MonoBehaviour
             platformPosition = targetPlatform.transform.position.x;
             resetIndicators();
             GameObject obj = (GameObject.Find("Indicators " + targetPlattformIndex).transform.Find("Indicator " + playerIndex)).gameObject;
-            obj.transform.position = new Vector3(obj.gameObject.transform.position.x, obj.gameObject.transform.position.y, 0f);
+            obj.transform.position = new Vector3(obj.transform.position.x, obj.transform.position.y, 0f);
             checkDirection(this.transform.parent.GetComponent<PlattformBehaviour>().platformIndex, targetPlattformIndex);
         }
         else if (platforms.Exists(p => p != null && p != this.transform.parent.gameObject)) // A sunk platform's slot is empty: pass it
@@ -254,7 +254,7 @@ public class Player : MonoBehaviour
     {
         for (int i = 0; i < indicators.Length; i++)
         {
-            indicators[i].gameObject.transform.position = new Vector3(indicators[i].gameObject.transform.position.x, indicators[i].gameObject.transform.position.y, 40f);
+            indicators[i].transform.position = new Vector3(indicators[i].transform.position.x, indicators[i].transform.position.y, 40f);
         }
     }
 

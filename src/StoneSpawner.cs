@@ -52,8 +52,7 @@ public class StoneSpawner : MonoBehaviour {
 		 {
 			 lastStoneSpawnedTime = Time.time;
  
-			 float rnd = UnityEngine.Random.Range(0,platforms.Count);
-             int randomIndex = Mathf.CeilToInt(rnd);
+			 int randomIndex = Random.Range(0,platforms.Count);
              if (platforms[randomIndex] != null)
              {
  
@@ -64,7 +63,7 @@ public class StoneSpawner : MonoBehaviour {
 			   Vector3 posVector =  mainCam.ScreenToWorldPoint(new Vector3(randPosX,(mainCam.pixelHeight + spawnOffsetY),zPos));
 				
 
-			     GameObject gmStone =  (GameObject)Instantiate(stoneFromTop, posVector, Quaternion.identity);
+			     GameObject gmStone =  Instantiate(stoneFromTop, posVector, Quaternion.identity);
  			     gmStone.transform.parent = spawnedStonesParent.transform;
 
                  ac.playAudio(ac.audioFiles[Random.Range(14,16)],0.2f);

@@ -25,9 +25,9 @@ public class StoneThrower : MonoBehaviour {
 
 		if(targetPb != currPb)
 		{
-			GameObject gm = (GameObject)Instantiate(stoneImage, this.transform.position, Quaternion.identity);
+			GameObject gm = Instantiate(stoneImage, this.transform.position, Quaternion.identity);
 			Vector3 v = new Vector3(targetPb.transform.position.x,targetPb.transform.position.y + 2f,targetPb.transform.position.z);
-			gm.gameObject.GetComponent<thrownStone>().throwThisStone(this.transform, v, currPb, targetPb);
+			gm.GetComponent<thrownStone>().throwThisStone(this.transform, v, currPb, targetPb);
 
 			gm.transform.parent = thrownStonesParent.transform;
 		}

@@ -72,7 +72,6 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static int CeilToInt(float f) => (int)Math.Ceiling(f);
         public static float Abs(float f) => Math.Abs(f);
     }
 
