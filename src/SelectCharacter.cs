@@ -29,18 +29,17 @@ public class SelectCharacter : MonoBehaviour {
         {
             if (string.IsNullOrEmpty(Input.GetJoystickNames()[i]) == false)
             {            
-                Player tempGameObj = Instantiate(playerPrefab[playerGameobjIndex]);
-                Player p = tempGameObj.GetComponent<Player>();
+                Player player = Instantiate(playerPrefab[playerGameobjIndex]);
 
-                tempGameObj.transform.parent = gc.platforms[playerGameobjIndex].transform;
+                player.transform.parent = gc.platforms[playerGameobjIndex].transform;
                
-                tempGameObj.transform.position = new Vector3(tempGameObj.transform.parent.transform.position.x, tempGameObj.transform.parent.transform.position.y + p.playerOffsetY, 0f);
-                tempGameObj.transform.parent.GetComponent<PlattformBehaviour>().AttachPlayer(tempGameObj.gameObject);
+                player.transform.position = new Vector3(player.transform.parent.position.x, player.transform.parent.position.y + player.playerOffsetY, 0f);
+                player.transform.parent.GetComponent<PlattformBehaviour>().AttachPlayer(player.gameObject);
                
-                p.targetPlattformIndex = playerGameobjIndex;
-                p.targetPlatform = platforms[playerGameobjIndex];
-                p.initialPlatformIndex = playerGameobjIndex;
-                p.playerIndex = playerGameobjIndex;
+                player.targetPlattformIndex = playerGameobjIndex;
+                player.targetPlatform = platforms[playerGameobjIndex];
+                player.initialPlatformIndex = playerGameobjIndex;
+                player.playerIndex = playerGameobjIndex;
                 playerGameobjIndex++;
                 numberOfPlayers++;
             }
