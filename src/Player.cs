@@ -161,11 +161,11 @@ public class Player : MonoBehaviour
             getNextPlatform();
         }
     }
-    void checkDirection(int playerIndex, int targetIndex)
+    void checkDirection(int platformIndex, int targetIndex)
     {
         bool directionChangeMade = false;
 
-        if (anim.GetBool("isRight") == true && playerIndex > targetIndex)
+        if (anim.GetBool("isRight") == true && platformIndex > targetIndex)
         {
             if (directionChangeMade == false)
             {
@@ -174,7 +174,7 @@ public class Player : MonoBehaviour
             }
 
         }
-        if (anim.GetBool("isRight") == false && playerIndex < targetIndex)
+        if (anim.GetBool("isRight") == false && platformIndex < targetIndex)
         {
             if (directionChangeMade == false)
             {
